@@ -88,7 +88,7 @@ public class StageClearController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		SingletonMonoBehaviour<MainManager>.Instance.mode = (int)MainManager.gameMode.STAGE_CLEAR_MODE;
+		SingletonMonoBehaviour<MainManager>.Instance.mode = (int)MainManager.GAMEMODE_STAGECLEAR;
 		socialAttachImagePath = Application.streamingAssetsPath;
 		SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/fanfare2", "MotionGetBGM");
 
@@ -509,12 +509,12 @@ public class StageClearController : MonoBehaviour {
 	}
 
 	void sendTwitter() {
-		SocialConector.PostMessage( SocialConector.ServiceType.TWITTER, "新しいモーションを手に入れた！ http://neko.example/app #地球防衛ねこ", string.Empty, Application.persistentDataPath + "/screenshot.png" );
+		SocialConector.PostMessage( SocialConector.ServiceType.twitter, "新しいモーションを手に入れた！ http://neko.example/app #地球防衛ねこ", string.Empty, Application.persistentDataPath + "/screenshot.png" );
 	}
 	void sendFacebook() {
-		SocialConector.PostMessage( SocialConector.ServiceType.FACEBOOK, "新しいモーションを手に入れた！ http://neko.example/app #地球防衛ねこ", string.Empty, Application.persistentDataPath + "/screenshot.png" );
+		SocialConector.PostMessage( SocialConector.ServiceType.facebook, "新しいモーションを手に入れた！ http://neko.example/app #地球防衛ねこ", string.Empty, Application.persistentDataPath + "/screenshot.png" );
 	}
 	void sendLINE() {
-		SocialConector.PostMessage( SocialConector.ServiceType.LINE, WWW.EscapeURL("新しいモーションを手に入れた！ http://neko.example/app #地球防衛ねこ"), string.Empty, Application.persistentDataPath + "/screenshot.png" );
+		SocialConector.PostMessage( SocialConector.ServiceType.line, WWW.EscapeURL("新しいモーションを手に入れた！ http://neko.example/app #地球防衛ねこ"), string.Empty, Application.persistentDataPath + "/screenshot.png" );
 	}
 }
