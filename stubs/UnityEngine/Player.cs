@@ -20,7 +20,6 @@ namespace UnityEngine
 			PlayerPrefs.Forget();
 			Application.persistentDataPath = dataPath;
 			Application.levelToLoad = null;
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Input.touches = new Touch[0];
 			Time.time = 0;
 			Load(firstLevel);
