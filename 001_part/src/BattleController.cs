@@ -790,10 +790,10 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		}
 		
 		//ランダム
-		if(SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter < SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
+		if(SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter <= SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
 		{
 			idCounter = new List<int>();
-			for (loopCounter = 0 ; loopCounter < SingletonMonoBehaviour<MainManager>.Instance.enemyMax - 1 ; loopCounter++)
+			for (loopCounter = 0 ; loopCounter < SingletonMonoBehaviour<MainManager>.Instance.enemyMax ; loopCounter++)
 			{
 				if(EnemyList[loopCounter].activeSelf == false)
 				{
