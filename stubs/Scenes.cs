@@ -153,7 +153,7 @@ public static class Scenes
 		c.decoration4 = Sprite("Decoration4");
 		c.decoration5 = Sprite("Decoration5");
 		c.decoration6 = Sprite("Decoration6");
-		c.medallion = Sprite("Medallion", null, 250, 300);
+		c.medallion = Animated(Sprite("Medallion", null, 250, 300));
 		c.medallion1 = Animated(Sprite("Medallion1", null, 270, 300));
 		c.medallion10 = Animated(Sprite("Medallion10", null, 250, 300));
 		c.medallion100 = Animated(Sprite("Medallion100", null, 230, 300));
