@@ -2,72 +2,57 @@
 using System;
 using System.Collections.Generic;
 
-public class NendAdBanner
+public class AdBanner
 {
-	public static readonly NendAdBanner Instance = new NendAdBanner();
+	private readonly string name;
 	private bool shown;
 
-	public void Show()
+	public AdBanner(string name)
 	{
-		if (!shown) {
-			shown = true;
-			Console.WriteLine("[ad] nend shown");
-		}
+		this.name = name;
 	}
 
-	public void Hide()
+	// prints only when the banner's state changes
+	public void SetShown(bool value)
 	{
-		if (shown) {
-			shown = false;
-			Console.WriteLine("[ad] nend hidden");
+		if (shown != value) {
+			shown = value;
+			Console.WriteLine("[ad] " + name + (value ? " shown" : " hidden"));
 		}
 	}
 }
 
-public class AdMobManager
+public class NendAdBanner : AdBanner
+{
+	public static readonly NendAdBanner Instance = new NendAdBanner();
+
+	private NendAdBanner() : base("nend") { }
+
+	public void Show() { SetShown(true); }
+	public void Hide() { SetShown(false); }
+}
+
+public class AdMobManager : AdBanner
 {
 	public static readonly AdMobManager instance = new AdMobManager();
-	private bool shown;
 
-	public void show()
-	{
-		if (!shown) {
-			shown = true;
-			Console.WriteLine("[ad] admob shown");
-		}
-	}
+	private AdMobManager() : base("admob") { }
 
-	public void hide()
-	{
-		if (shown) {
-			shown = false;
-			Console.WriteLine("[ad] admob hidden");
-		}
-	}
+	public void show() { SetShown(true); }
+	public void hide() { SetShown(false); }
 }
 
 public static class iMobile
 {
-	private static int lastId;
-	private static HashSet<int> shown = new HashSet<int>();
+	private static List<AdBanner> views = new List<AdBanner>();
 
+	// returns a new id
 	public static int createIMobileAdView_Android(int mediaId, int spotId, int x, int y)
 	{
-		lastId++;
-		return lastId;
+		views.Add(new AdBanner("i-mobile"));
+		return views.Count;
 	}
 
-	public static void showIMobileAdView(int id)
-	{
-		if (shown.Add(id)) {
-			Console.WriteLine("[ad] i-mobile shown");
-		}
-	}
-
-	public static void hideIMobileAdView(int id)
-	{
-		if (shown.Remove(id)) {
-			Console.WriteLine("[ad] i-mobile hidden");
-		}
-	}
+	public static void showIMobileAdView(int id) { views[id - 1].SetShown(true); }
+	public static void hideIMobileAdView(int id) { views[id - 1].SetShown(false); }
 }

@@ -139,13 +139,7 @@ public class AdTests : GameTest, IDisposable
 	public void PauseSavesAndResumeInBattleBringsAnEnemyForEachFiveSecondsAway()
 	{
 		Saved(("GameCounter", 1), ("WatchManga", 1), ("WatchTutorialRoom", 1), ("WatchTutorialBattle", 1));
-		ToTitle();
-		Tap(320, 448);
-		UntilLevel("Room");
-		Player.Frame();
-		Tap(192, 100);
-		UntilLevel("Battle");
-		Player.Frames(2);
+		ToBattle();
 		Func<int> shown = () => GameObject.all.Count(go => go.name == "EnemyType1(Clone)" && go.activeSelf);
 		int enemies = shown(), count = MainManager.Instance.enemyDisplayCounter;
 

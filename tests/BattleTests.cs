@@ -11,13 +11,7 @@ public class BattleTests : GameTest
 	{
 		int now = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
 		Saved(new[] { ("GameCounter", 1), ("WatchManga", 1), ("WatchTutorialRoom", 1), ("WatchTutorialBattle", 1), ("AppQuitTime", now - enemies * 5 - 2) }.Concat(prefs).ToArray());
-		ToTitle();
-		Tap(320, 448);
-		UntilLevel("Room");
-		Player.Frame();
-		Tap(192, 100);
-		UntilLevel("Battle");
-		Player.Frames(2);
+		ToBattle();
 	}
 
 	static MainManager Main { get { return MainManager.Instance; } }

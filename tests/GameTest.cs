@@ -70,4 +70,16 @@ public abstract class GameTest : IDisposable
 
 	// from a start to the Title, tapping through the Opening
 	protected void ToTitle() { Boot(); Tap(320, 568); UntilLevel("Title"); Player.Frame(); }
+
+	// from a start through the Title's Start button and Room's Battle button (a saved game past the manga and tutorials)
+	protected void ToBattle()
+	{
+		ToTitle();
+		Tap(320, 448);
+		UntilLevel("Room");
+		Player.Frame();
+		Tap(192, 100);
+		UntilLevel("Battle");
+		Player.Frames(2);
+	}
 }

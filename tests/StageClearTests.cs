@@ -14,13 +14,7 @@ public class StageClearTests : GameTest
 		int now = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
 		Saved(("GameCounter", 1), ("WatchManga", 1), ("WatchTutorialRoom", 1), ("WatchTutorialBattle", 1),
 			("Natsuki", 14900), ("StageNo", stageNo), ("EnemyDispCounter", 5), ("AppQuitTime", now));
-		ToTitle();
-		Tap(320, 448);
-		UntilLevel("Room");
-		Player.Frame();
-		Tap(192, 100);
-		UntilLevel("Battle");
-		Player.Frames(2);
+		ToBattle();
 		Vector3 enemy = GameObject.all.First(go => go.name == "EnemyType1(Clone)" && go.activeSelf).transform.position;
 		Tap(enemy.x + 320, enemy.y + 568);
 		UntilLevel("StageClear");
