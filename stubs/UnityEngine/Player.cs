@@ -29,13 +29,14 @@ namespace UnityEngine
 		{
 			Input.touches = touches;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour mb in Live<MonoBehaviour>()) {
+			List<MonoBehaviour> behaviours = Live<MonoBehaviour>();
+			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.awoken && !mb.started && Running(mb)) {
 					mb.started = true;
 					mb.CallMethod("Start", null);
 				}
 			}
-			foreach (MonoBehaviour mb in Live<MonoBehaviour>()) {
+			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.started && Running(mb)) mb.CallMethod("Update", null);
 			}
 			foreach (Animator a in Live<Animator>()) {
@@ -45,7 +46,7 @@ namespace UnityEngine
 				foreach (IEnumerator routine in mb.coroutines.ToArray()) {
 					if (mb.destroyed) break;
 					if (routine.Current is WWW www && !www.isDone) continue;
-					if (!Step(routine)) mb.coroutines.Remove(routine);
+					if (!routine.MoveNext()) mb.coroutines.Remove(routine);
 				}
 			}
 			Input.touches = new Touch[0];
@@ -96,8 +97,6 @@ namespace UnityEngine
 			}
 			return lines;
 		}
-
-		internal static bool Step(IEnumerator routine) { return routine.MoveNext(); }
 
 		private static string Round(float f) { return Math.Round(f, 2).ToString(System.Globalization.CultureInfo.InvariantCulture); }
 
