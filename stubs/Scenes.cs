@@ -29,11 +29,10 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Sprite(string name, GameObject parent = null, float x = 0, float y = 0, bool active = true)
+	static GameObject Sprite(string name, GameObject parent = null, float x = 0, float y = 0)
 	{
 		GameObject go = Obj(name, parent, x, y);
 		go.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
-		go.SetActive(active);
 		return go;
 	}
 
@@ -108,8 +107,8 @@ public static class Scenes
 		GameObject camera = MainCamera();
 		TitleController c = Obj("TitleController").AddComponent<TitleController>();
 		c.uiCamera = camera;
-		c.blackCover = Sprite("BlackCover", null, 0, 0, false);
-		c.helpWindow = Sprite("HelpWindow", null, 0, 0, false);
+		c.blackCover = Inactive(Sprite("BlackCover"));
+		c.helpWindow = Inactive(Sprite("HelpWindow"));
 		c.helpWindow.AddComponent<HelpController>();
 		c.titleSprite = Sprite("TitleSprite");
 		c.header = Sprite("Header");
@@ -126,16 +125,16 @@ public static class Scenes
 	{
 		MainCamera();
 		MangaController c = Obj("MangaController").AddComponent<MangaController>();
-		c.baseSprite = Sprite("BaseSprite", null, 0, 0, false);
-		c.koma1Sprite = Sprite("Koma1Sprite", null, 0, 0, false);
-		c.koma2Sprite = Sprite("Koma2Sprite", null, 0, 0, false);
-		c.koma3Sprite = Sprite("Koma3Sprite", null, 0, 0, false);
+		c.baseSprite = Inactive(Sprite("BaseSprite"));
+		c.koma1Sprite = Inactive(Sprite("Koma1Sprite"));
+		c.koma2Sprite = Inactive(Sprite("Koma2Sprite"));
+		c.koma3Sprite = Inactive(Sprite("Koma3Sprite"));
 	}
 
 	// the parts that Room and Battle share: cover, background, header, gauges, fever heart, decorations, medal
 	static void Room(dynamic c)
 	{
-		c.blackCover = Sprite("BlackCover", null, 0, 0, false);
+		c.blackCover = Inactive(Sprite("BlackCover"));
 		c.bg = Sprite("Bg");
 		c.header = Sprite("Header");
 		c.footer = Sprite("Footer");
