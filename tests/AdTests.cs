@@ -74,8 +74,6 @@ public class AdTests : GameTest, IDisposable
 
 	string[] Lines { get { return Out.Split('\n').Select(l => l.TrimEnd('\r')).ToArray(); } }
 
-	static int Now { get { return (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds; } }
-
 	// the app was in the background that much longer (the time MainManager saved at pause, set back)
 	static void Away(int seconds)
 	{

@@ -9,8 +9,7 @@ public class BattleTests : GameTest
 	// a saved game past the manga and both tutorials, away long enough for that many enemies (one each 5 s); Room → Battle
 	void ToBattle(int enemies, params (string, int)[] prefs)
 	{
-		int now = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
-		Saved(new[] { ("GameCounter", 1), ("WatchManga", 1), ("WatchTutorialRoom", 1), ("WatchTutorialBattle", 1), ("AppQuitTime", now - enemies * 5 - 2) }.Concat(prefs).ToArray());
+		Saved(new[] { ("GameCounter", 1), ("WatchManga", 1), ("WatchTutorialRoom", 1), ("WatchTutorialBattle", 1), ("AppQuitTime", Now - enemies * 5 - 2) }.Concat(prefs).ToArray());
 		ToBattle();
 	}
 

@@ -37,6 +37,9 @@ public abstract class GameTest : IDisposable
 
 	protected int Pref(string key) { return PlayerPrefs.GetInt(key); }
 
+	// Unix seconds, as the game saves AppQuitTime
+	protected static int Now { get { return (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds; } }
+
 	protected void Boot() { Player.Boot(dir); Player.Frames(2); }
 
 	protected void Wait(float seconds) { Player.Frames((int)Math.Round(seconds * 60)); }

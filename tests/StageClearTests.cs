@@ -11,9 +11,8 @@ public class StageClearTests : GameTest
 	// a saved game one punch short of clearing stage `stageNo`, played through Title, Room and Battle to StageClear
 	void ToStageClear(int stageNo)
 	{
-		int now = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
 		Saved(("GameCounter", 1), ("WatchManga", 1), ("WatchTutorialRoom", 1), ("WatchTutorialBattle", 1),
-			("Natsuki", 14900), ("StageNo", stageNo), ("EnemyDispCounter", 5), ("AppQuitTime", now));
+			("Natsuki", 14900), ("StageNo", stageNo), ("EnemyDispCounter", 5), ("AppQuitTime", Now));
 		ToBattle();
 		Vector3 enemy = GameObject.all.First(go => go.name == "EnemyType1(Clone)" && go.activeSelf).transform.position;
 		Tap(enemy.x + 320, enemy.y + 568);

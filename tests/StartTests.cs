@@ -5,8 +5,6 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-	static int Now() { return (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds; }
-
 	[Fact]
 	public void FirstStartSavesDefaultsAndGoesToOpening()
 	{
@@ -26,7 +24,7 @@ public class StartTests : GameTest
 	[InlineData(1000, 20)]
 	public void LaterStartCountsUpUnlocksClearedMotionsAndCountsEnemiesAway(int secondsAway, int enemies)
 	{
-		Saved(("GameCounter", 3), ("StageNo", 4), ("EnemyDispCounter", 2), ("AppQuitTime", Now() - secondsAway));
+		Saved(("GameCounter", 3), ("StageNo", 4), ("EnemyDispCounter", 2), ("AppQuitTime", Now - secondsAway));
 		Boot();
 		Assert.Equal(4, Pref("GameCounter"));
 		Assert.Equal(new[] { 1, 1, 1, 1, 0, 0 }, Array.ConvertAll(new[] { "Bath", "Piano", "FallProne", "Thief", "Bipedal", "CSE" }, Pref));
