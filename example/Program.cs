@@ -14,6 +14,7 @@ class Program
 	static void Main(string[] args)
 	{
 		Player.Boot(args.Length > 0 ? args[0] : "./save");
+		clock.Restart();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -50,6 +51,8 @@ class Program
 			case "resume":
 				background = false;
 				Player.Pause(false);
+				frames = 0;
+				clock.Restart();
 				break;
 			case "quit":
 				Player.Quit();
@@ -62,7 +65,7 @@ class Program
 		Player.Quit();
 	}
 
-	// one frame, paced to 1/60 s of real time
+	// one frame, paced to 1/60 s of real time since the game began or came back
 	static void Frame(params Touch[] touches)
 	{
 		Player.Frame(touches);

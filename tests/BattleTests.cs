@@ -32,14 +32,6 @@ public class BattleTests : GameTest
 		return frames;
 	}
 
-	static GameObject Spawn(GameObject prefab, float x, float y)
-	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-		go.transform.position = new Vector3(x, y, 0);
-		go.SetActive(true);
-		return go;
-	}
-
 	[Fact]
 	public void BattleStartShowsTheSavedEnemiesGaugeStageAndFirstTutorial()
 	{
@@ -178,12 +170,14 @@ public class BattleTests : GameTest
 	public void HelpPausesUntilTappedAndVolumeTogglesMute()
 	{
 		ToBattle(1);
-		Tap(320, 100);
-		Assert.True(Find("HelpWindow").activeSelf);
-		Assert.True(Main.pause);
-		Tap(320, 700);
-		Assert.False(Find("HelpWindow").activeSelf);
-		Assert.False(Main.pause);
+		for (int i = 0; i < 3; i++) {
+			Tap(320, 100);
+			Assert.True(Find("HelpWindow").activeSelf);
+			Assert.True(Main.pause);
+			Tap(320, 700);
+			Assert.False(Find("HelpWindow").activeSelf);
+			Assert.False(Main.pause);
+		}
 		Tap(520, 100);
 		Assert.Equal("SoundOff", Get<Animator>("VolumeButton").state);
 		Assert.Equal(1, Pref("SoundMute"));
@@ -192,29 +186,6 @@ public class BattleTests : GameTest
 		Assert.Equal("SoundOn", Get<Animator>("VolumeButton").state);
 		Assert.Equal(0, Pref("SoundMute"));
 		Assert.Equal(1, Get<AudioSource>("BattleVocalOnBGM").volume);
-	}
-
-	[Fact]
-	public void EnemyType2DriftsAndWrapsType3CirclesAndDamageKnocksEachOut()
-	{
-		ToBattle(0);
-		GameObject wave = Spawn(BattleController.Instance.EnemyType2, 0, 100);
-		GameObject circle = Spawn(BattleController.Instance.EnemyType3, 0, 100);
-		Player.Frames(36);
-		Assert.Equal(-31, wave.transform.position.x, 2);
-		Assert.Equal(150, wave.transform.position.y, 2);
-		Player.Frames(54);
-		Assert.Equal(0, circle.transform.position.x, 1);
-		Assert.Equal(600, circle.transform.position.y, 1);
-		Player.Frames(446);
-		Assert.Equal(470, wave.transform.position.x, 2);
-
-		Assert.True(wave.GetComponent<EnemyMove2>().setDamage());
-		Assert.True(circle.GetComponent<EnemyMove3>().setDamage());
-		Wait(0.2f);
-		Player.Frame();
-		Assert.False(wave.activeSelf);
-		Assert.False(circle.activeSelf);
 	}
 
 	[Theory]

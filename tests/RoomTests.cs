@@ -231,15 +231,17 @@ public class RoomTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void HelpOpensPausedAndTheNextTapClosesIt()
+	public void HelpOpensPausedAndTheNextTapClosesItEachTime()
 	{
 		ToRoom();
-		Tap(HELP, Y);
-		Assert.True(Find("HelpWindow").activeSelf);
-		Assert.True(Main.pause);
-		Tap(320, 700);
-		Assert.False(Find("HelpWindow").activeSelf);
-		Assert.False(Main.pause);
+		for (int i = 0; i < 3; i++) {
+			Tap(HELP, Y);
+			Assert.True(Find("HelpWindow").activeSelf);
+			Assert.True(Main.pause);
+			Tap(320, 700);
+			Assert.False(Find("HelpWindow").activeSelf);
+			Assert.False(Main.pause);
+		}
 	}
 
 	[Fact]

@@ -30,14 +30,17 @@ namespace UnityEngine
 			Input.touches = touches;
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> behaviours = Live<MonoBehaviour>();
+			// Update goes to those running when the frame began and those started now: one enabled during Update waits a frame
+			HashSet<MonoBehaviour> due = new HashSet<MonoBehaviour>(behaviours.Where(mb => mb.started && Running(mb)));
 			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.awoken && !mb.started && Running(mb)) {
 					mb.started = true;
+					due.Add(mb);
 					mb.CallMethod("Start", null);
 				}
 			}
 			foreach (MonoBehaviour mb in behaviours) {
-				if (mb.started && Running(mb)) mb.CallMethod("Update", null);
+				if (due.Contains(mb) && Running(mb)) mb.CallMethod("Update", null);
 			}
 			foreach (Animator a in Live<Animator>()) {
 				if (Running(a)) a.Tick();
