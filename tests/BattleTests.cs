@@ -89,7 +89,7 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void EnemiesArriveEveryFiveSecondsOrEverySecondInFeverUpToTwenty()
+	public void EnemiesArriveEveryFiveSecondsOrEveryTwoInFeverUpToTwenty()
 	{
 		ToBattle(16);
 		UntilArrival();
@@ -107,7 +107,7 @@ public class BattleTests : GameTest
 		Main.fever = true;
 		Main.aijyou = 100;
 		UntilArrival();
-		Assert.InRange(UntilArrival(), 59, 62);
+		Assert.InRange(UntilArrival(), 119, 124);
 		Wait(3);
 		Assert.Equal(20, Main.enemyDisplayCounter);
 		Assert.Equal(20, Shown.Count);
@@ -125,6 +125,25 @@ public class BattleTests : GameTest
 		UntilArrival();
 		Assert.Equal(20, Shown.Count);
 		Assert.True(last.activeSelf);
+	}
+
+	// all twenty shown and one punched just before an arrival: it is still falling, so the arrival waits for the next
+	[Fact]
+	public void ArrivalWhileAPunchedEnemyFallsWaitsForTheNextOne()
+	{
+		ToBattle(19);
+		UntilArrival();
+		Main.aijyou = 50;
+		for (int i = 0; i < 4; i++) { int a = Main.aijyou; while (Main.aijyou == a) Player.Frame(); }
+		Wait(0.9f);
+		Punch(Shown.Last());
+		int aijyou = Main.aijyou;
+		Wait(0.3f);
+		Assert.Equal(aijyou - 1, Main.aijyou); // the arrival's second came while it fell
+		Assert.Equal(19, Main.enemyDisplayCounter);
+		Assert.Equal(19, Shown.Count);
+		UntilArrival();
+		Assert.Equal(20, Shown.Count);
 	}
 
 	[Fact]

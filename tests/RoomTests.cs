@@ -188,8 +188,9 @@ public class RoomTests : GameTest, IDisposable
 	public void DraggedCatLetGoHighFallsBackAndResumes()
 	{
 		ToRoom(random: new Fixed(true)); // the cat sits at (0, 0)
+		int read = Out.Length;
 		Drag(320, 568, 320, 818);
-		Assert.Contains("[anim] NekoMotion: Pinch", Out);
+		Assert.Equal("Pinch Pinch", string.Join(" ", Regex.Matches(Out.Substring(read), @"\[anim\] NekoMotion: (\w+)").Select(m => m.Groups[1].Value))); // held through the drag
 		Assert.Equal("Pinch", Cat.state);
 		Assert.True(CatPos.y > 200);
 		Wait(2);

@@ -102,7 +102,7 @@ public class ADController : MonoBehaviour
 			//i番目のカードの内容を一時退避しておきます。
 			int temp = deck[i];
 			//カードをどこのカードと交換するかランダムに決めます。
-			int randomIndex = UnityEngine.Random.Range(0,deck.Length);
+			int randomIndex = UnityEngine.Random.Range(i,deck.Length);
 			//i番目のカードの内容に、randomIndex番目のカードの内容を代入します。
 			deck[i] = deck[randomIndex];
 			//randomIndex番目のカードの内容に、退避しておいたカードの内容を代入します。

@@ -800,6 +800,12 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					idCounter.Add(loopCounter);
 				}
 			}
+			//倒れ途中でまだ全員表示中なら今回は追加しない
+			if(idCounter.Count == 0)
+			{
+				SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter--;
+				return;
+			}
 			displayCounter = idCounter[UnityEngine.Random.Range(0, idCounter.Count)];
 		}
 		

@@ -28,7 +28,7 @@ public class KO : MonoBehaviour {
 		path[0].Set (x, y, z);
 		float hx = Random.Range(-200f * MainManager.Instance.screenZoomScaleWidth, 200f * MainManager.Instance.screenZoomScaleWidth);
 		float deg = 0;
-		path[1].Set (x + hx, (y + 100) * MainManager.Instance.screenZoomScaleWidth, z);
+		path[1].Set (x + hx, y + 100 * MainManager.Instance.screenZoomScaleWidth, z);
 		if (hx > 0) {
 			path[2].Set (x + Random.Range(hx, (hx + 200) * MainManager.Instance.screenZoomScaleWidth), -1000 * MainManager.Instance.screenZoomScaleWidth, z);
 			deg = -1024;

@@ -123,8 +123,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 	
 	void Awake()
 	{
-		CheckInstance();
-		DontDestroyOnLoad(gameObject);
+		if(CheckInstance()) DontDestroyOnLoad(gameObject);
 	}
 	void Start ()
 	{
@@ -170,7 +169,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 				enemyAddTimeCounter++;
 
 				
-				if (feverFlag && (enemyAddTimeCounter % enemyAddTime)/2 == 0 || !feverFlag && enemyAddTimeCounter % enemyAddTime == 0)
+				if (feverFlag && enemyAddTimeCounter % (enemyAddTime/2) == 0 || !feverFlag && enemyAddTimeCounter % enemyAddTime == 0)
 				{
 				
 					enemyDisplayCounter++;

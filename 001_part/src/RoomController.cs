@@ -430,7 +430,7 @@ public class RoomController : MonoBehaviour
         }
 
         // ネコの摘まれたときの処理
-        if (MainManager.Instance.nekoAnimationAijyouFlag && MainManager.Instance.nekoAijyouMotionName == "Pinch")
+        if (!dragNowFlag && MainManager.Instance.nekoAnimationAijyouFlag && MainManager.Instance.nekoAijyouMotionName == "Pinch")
         {
             nekoFall();
         }

@@ -17,8 +17,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager> {
 	private bool muteToggleFlag;
 	
 	void Awake() {
-		CheckInstance();
-		DontDestroyOnLoad(gameObject);
+		if(CheckInstance()) DontDestroyOnLoad(gameObject);
 	}
 
 	// Use this for initialization

@@ -16,8 +16,7 @@ public class StageData : SingletonMonoBehaviour<StageData> {
 	};
 
 	void Awake() {
-		CheckInstance();
-		DontDestroyOnLoad(gameObject);
+		if(CheckInstance()) DontDestroyOnLoad(gameObject);
 	}
 
 	// Use this for initialization
