@@ -115,25 +115,25 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 	void Start()
 	{
 		
-		SingletonMonoBehaviour<MainManager>.Instance.mode = 4;
+		MainManager.Instance.mode = 4;
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/battle_vocal", "BattleVocalOnBGM");
-		SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/fanfare", "StageClearBGM");
-		SingletonMonoBehaviour<SoundManager>.Instance.setLoopBGM("BattleVocalOnBGM", true);
-		SingletonMonoBehaviour<SoundManager>.Instance.playBGM("BattleVocalOnBGM");
+		SoundManager.Instance.addBGM("BGM/battle_vocal", "BattleVocalOnBGM");
+		SoundManager.Instance.addBGM("BGM/fanfare", "StageClearBGM");
+		SoundManager.Instance.setLoopBGM("BattleVocalOnBGM", true);
+		SoundManager.Instance.playBGM("BattleVocalOnBGM");
 		
 		stageNo = PlayerPrefs.GetInt("StageNo");
 		natsukiCounter = PlayerPrefs.GetInt("Natsuki");
 		
 		natsukiGaugeBG.renderer.sortingLayerName = "Menu";
 		natsukiGaugeBar.renderer.sortingLayerName = "Menu";
-		natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / (float)SingletonMonoBehaviour<MainManager>.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
-		natsukiGaugeBar.renderer.material.mainTextureScale = (Vector2)new Vector3((float)natsukiCounter / (float)SingletonMonoBehaviour<MainManager>.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
+		natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
+		natsukiGaugeBar.renderer.material.mainTextureScale = (Vector2)new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
 		
-		if(SingletonMonoBehaviour<MainManager>.Instance.fever == true && SingletonMonoBehaviour<MainManager>.Instance.aijyou >= 80)
+		if(MainManager.Instance.fever == true && MainManager.Instance.aijyou >= 80)
 		{
 			feverHeart.SetActive(true);
-			SingletonMonoBehaviour<MainManager>.Instance.fever = true;
+			MainManager.Instance.fever = true;
 		}
 		
 		//◇◇◇◇◇お魚座標再設定◇◇◇◇◇
@@ -143,62 +143,62 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		footer.transform.position = new Vector3(0, -(Screen.height / 2) + (50*2), 0);
 
 		//ネコのスプライト
-		nekoSprite.transform.position = new Vector3(0, -266.7945f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 0);
+		nekoSprite.transform.position = new Vector3(0, -266.7945f * MainManager.Instance.screenZoomScaleWidth, 0);
 		//フィーバーハート
-		feverHeart.transform.position = new Vector3(110 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, -182 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 0);
+		feverHeart.transform.position = new Vector3(110 * MainManager.Instance.screenZoomScaleWidth, -182 * MainManager.Instance.screenZoomScaleWidth, 0);
 		//ステージクリアメッセージ
-		stageClearMessage.transform.position = new Vector3(0.0f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 123.5693f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 0);//左上原点画像
+		stageClearMessage.transform.position = new Vector3(0.0f * MainManager.Instance.screenZoomScaleWidth, 123.5693f * MainManager.Instance.screenZoomScaleWidth, 0);//左上原点画像
 		
 		//◇◇◇◇◇お魚解像度補正◇◇◇◇◇
 		//背景の雲
 		Vector3 cloudScale = bg.transform.localScale;
-		cloudScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		cloudScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		cloudScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		cloudScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		bg.transform.localScale = cloudScale;		
 		//タイトル・ネコ目〜カーテンレール上部（成功・失敗の画像）
 		Vector3 headerScale = header.transform.localScale;
-		headerScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		headerScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		headerScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		headerScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		header.transform.localScale = headerScale;			
 		//カーテンレール下部（メニュー）
 		Vector3 footerScale = footer.transform.localScale;
-		footerScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		footerScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		footerScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		footerScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		footer.transform.localScale = footerScale;	
 		//黒背景
 		Vector3 blackCoverScale = blackCover.transform.localScale;
-		blackCoverScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		blackCoverScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		blackCoverScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		blackCoverScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		blackCover.transform.localScale = blackCoverScale;
 		//ヘルプ画像
 		Vector3 helpWindowWindowScale = helpWindow.transform.localScale;
-		helpWindowWindowScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		helpWindowWindowScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		helpWindowWindowScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		helpWindowWindowScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		helpWindow.transform.localScale = helpWindowWindowScale;	
 		//チュートリアル画像
 		Vector3 tutorialWindowWindowScale = tutorialWindow.transform.localScale;
-		tutorialWindowWindowScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		tutorialWindowWindowScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		tutorialWindowWindowScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		tutorialWindowWindowScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		tutorialWindow.transform.localScale = tutorialWindowWindowScale;
 		
 		//ネコのスプライト
 		Vector3 nekoScale = nekoSprite.transform.localScale;
-		nekoScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		nekoScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		nekoScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		nekoScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		nekoSprite.transform.localScale = nekoScale;				
 		//フィーバーハート
 		Vector3 feverHeartScale = feverHeart.transform.localScale;
-		feverHeartScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		feverHeartScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		feverHeartScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		feverHeartScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		feverHeart.transform.localScale = feverHeartScale;			
 		//ステージクリアメッセージ
 		Vector3 stageClearMessageScale = stageClearMessage.transform.localScale;
-		stageClearMessageScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		stageClearMessageScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		stageClearMessageScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		stageClearMessageScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		stageClearMessage.transform.localScale = stageClearMessageScale;
 		
 		// ステージ別装飾表示
-		switch(stageNo % SingletonMonoBehaviour<MainManager>.Instance.stageMax)
+		switch(stageNo % MainManager.Instance.stageMax)
 		{
 			case 1:
 				decoration1.SetActive(true);
@@ -259,10 +259,10 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 
 		}
 		//ステージ周回メダル判定
-		if(stageNo / SingletonMonoBehaviour<MainManager>.Instance.stageMax > 0)
+		if(stageNo / MainManager.Instance.stageMax > 0)
 		{
 			int gStageNo;
-			gStageNo = stageNo / SingletonMonoBehaviour<MainManager>.Instance.stageMax;
+			gStageNo = stageNo / MainManager.Instance.stageMax;
 			if(gStageNo > 999) gStageNo = 999;
 			int j100;
 			int j10;
@@ -293,11 +293,11 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		if(watchTutorialBattle == 0)
 		{
 		
-			SingletonMonoBehaviour<MainManager>.Instance.pause = true;
+			MainManager.Instance.pause = true;
 			tutorialWindow.SetActive(true);
 		}
 		//ボリューム設定
-		if(SingletonMonoBehaviour<SoundManager>.Instance.mute == true)
+		if(SoundManager.Instance.mute == true)
 		{
 			volumeButton.GetComponent<Animator>().Play("SoundOff");
 		}
@@ -314,7 +314,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		GameObject objBody;
 		int objCounter = 0;
 		EnemyList = new List<GameObject>();
-		for(i = 0 ; i < SingletonMonoBehaviour<MainManager>.Instance.enemyMax ; i++)
+		for(i = 0 ; i < MainManager.Instance.enemyMax ; i++)
 		{
 			//=======================================
 			// 邪魔者追加
@@ -335,11 +335,11 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 			objHead.renderer.sortingLayerName = "Character"; //レンダー順調整のため連番用意
 			objHead.renderer.sortingOrder = objCounter++;
 			obj.GetComponent<EnemyMove1>().listNo = i; // ListのIDをくっつける
-			obj.transform.position = new Vector3(Random.Range(-250 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 250 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth), Random.Range(-50 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 200 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth), 0); // 出現場所
+			obj.transform.position = new Vector3(Random.Range(-250 * MainManager.Instance.screenZoomScaleWidth, 250 * MainManager.Instance.screenZoomScaleWidth), Random.Range(-50 * MainManager.Instance.screenZoomScaleWidth, 200 * MainManager.Instance.screenZoomScaleWidth), 0); // 出現場所
 			EnemyList.Add(obj);
 		}
 		// 邪魔者の追加
-		for(i = 0 ; i < SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter; i++)
+		for(i = 0 ; i < MainManager.Instance.enemyDisplayCounter; i++)
 		{
 			objHead = EnemyList[i].transform.FindChild("Head").gameObject;
 			objBody = EnemyList[i].transform.FindChild("Body").gameObject;
@@ -353,7 +353,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		//=======================================
 		effectCounter = 0;
 		EffectList = new List<GameObject>();
-		for(i = 0 ; i < SingletonMonoBehaviour<MainManager>.Instance.enemyMax; i++)
+		for(i = 0 ; i < MainManager.Instance.enemyMax; i++)
 		{
 			GameObject effectObject;
 			effectObject = (GameObject)Instantiate(Effect);
@@ -368,7 +368,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		//=======================================
 		punchCounter = 0;
 		PunchList = new List<GameObject>();
-		for(i = 0 ; i < SingletonMonoBehaviour<MainManager>.Instance.enemyMax; i++)
+		for(i = 0 ; i < MainManager.Instance.enemyMax; i++)
 		{
 			GameObject punchObject;
 			punchObject = (GameObject)Instantiate(PunchSprite);
@@ -382,7 +382,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		//=======================================
 		punchEffectCounter = 0;
 		PunchEffectList = new List<GameObject>();
-		for(i = 0 ; i < SingletonMonoBehaviour<MainManager>.Instance.enemyMax; i++)
+		for(i = 0 ; i < MainManager.Instance.enemyMax; i++)
 		{
 			GameObject punchEffectObject;
 			punchEffectObject = (GameObject)Instantiate(PunchEffectSprite);
@@ -396,7 +396,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		//=======================================
 		koCounter = 0;
 		KOList = new List<GameObject>();
-		for(i = 0 ; i < SingletonMonoBehaviour<MainManager>.Instance.enemyMax; i++)
+		for(i = 0 ; i < MainManager.Instance.enemyMax; i++)
 		{
 			GameObject koObject;
 			koObject = (GameObject)Instantiate(KOSprite);
@@ -416,10 +416,10 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 	    if (timer > waitTime)
 	    {
 			//フィーバー解除
-			if(SingletonMonoBehaviour<MainManager>.Instance.aijyou > 0 && SingletonMonoBehaviour<MainManager>.Instance.fever == true && SingletonMonoBehaviour<MainManager>.Instance.aijyou < 80)
+			if(MainManager.Instance.aijyou > 0 && MainManager.Instance.fever == true && MainManager.Instance.aijyou < 80)
 			{
 				feverHeart.SetActive(false);
-				SingletonMonoBehaviour<MainManager>.Instance.fever = false;
+				MainManager.Instance.fever = false;
 			}
 			timer = 0.0f;
 		}
@@ -536,7 +536,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		// ■■■■■■■■■■■■■■ レイヤー別取得終了 ■■■■■■■■■■■■■■
 		
 		// レイヤー情報取得
-		if(SingletonMonoBehaviour<MainManager>.Instance.pause == false)
+		if(MainManager.Instance.pause == false)
 		{
 			layerNo = LayerMask.NameToLayer("Enemy");
 			layerMask = 1 << layerNo;
@@ -552,20 +552,20 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 				if(enemyFlag == true)
 				{
 
-					SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter--;
+					MainManager.Instance.enemyDisplayCounter--;
 			
-					SingletonMonoBehaviour<MainManager>.Instance.comboCounter++;
-					comboCounterInfoGUIText.text = SingletonMonoBehaviour<MainManager>.Instance.comboCounter + " Combo";
+					MainManager.Instance.comboCounter++;
+					comboCounterInfoGUIText.text = MainManager.Instance.comboCounter + " Combo";
 					
 				
 					//全滅チェック
-					if(SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter <= 0)
+					if(MainManager.Instance.enemyDisplayCounter <= 0)
 					{
-						SingletonMonoBehaviour<MainManager>.Instance.zenMetsuFlag = true;
-						comboCounterInfoGUIText.text = SingletonMonoBehaviour<MainManager>.Instance.comboCounter + " Combo [確定]";
+						MainManager.Instance.zenMetsuFlag = true;
+						comboCounterInfoGUIText.text = MainManager.Instance.comboCounter + " Combo [確定]";
 						
-						SingletonMonoBehaviour<MainManager>.Instance.comboCounter = 0;
-						comboCounterInfoGUIText.text = SingletonMonoBehaviour<MainManager>.Instance.comboCounter + " Combo";
+						MainManager.Instance.comboCounter = 0;
+						comboCounterInfoGUIText.text = MainManager.Instance.comboCounter + " Combo";
 					}
 					
 					// 消えるエフェクト
@@ -577,13 +577,13 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					effect.transform.position = effectPos;
 					effect.gameObject.GetComponent<Effect>().playEffect();
 					effectCounter++;
-					if(effectCounter >= SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
+					if(effectCounter >= MainManager.Instance.enemyMax)
 					{
 						effectCounter = 0;
 					}
 					
 					// 再生
-					SingletonMonoBehaviour<SoundManager>.Instance.playSE("EnemyCrashSE");
+					SoundManager.Instance.playSE("EnemyCrashSE");
 					
 					// パンチ
 					punchPos.x = hit.transform.position.x;
@@ -597,7 +597,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					punch.GetComponent<Punch>().punchStart();
 					
 					punchCounter++;
-					if(punchCounter >= SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
+					if(punchCounter >= MainManager.Instance.enemyMax)
 					{
 						punchCounter = 0;
 					}
@@ -613,7 +613,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					punchEffect.SetActive(true);
 					punchEffect.GetComponent<PunchEffect>().punchEffectStart();
 					punchEffectCounter++;
-					if(punchEffectCounter >=SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
+					if(punchEffectCounter >=MainManager.Instance.enemyMax)
 					{
 						punchEffectCounter = 0;
 					}
@@ -629,7 +629,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					ko.SetActive(true);
 					ko.GetComponent<KO>().koStart();
 					koCounter++;
-					if(koCounter >= SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
+					if(koCounter >= MainManager.Instance.enemyMax)
 					{
 						koCounter = 0;
 					}
@@ -641,23 +641,23 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					//懐き度ゲージ
 					natsukiGaugeBG.renderer.sortingLayerName = "Menu";
 					natsukiGaugeBar.renderer.sortingLayerName = "Menu";
-					natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / (float)SingletonMonoBehaviour<MainManager>.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
-					natsukiGaugeBar.renderer.material.mainTextureScale = (Vector2)new Vector3((float)natsukiCounter / (float)SingletonMonoBehaviour<MainManager>.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
+					natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
+					natsukiGaugeBar.renderer.material.mainTextureScale = (Vector2)new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
 					
 					//懐いたらコンプリートの処理
-					if(natsukiCounter >= SingletonMonoBehaviour<MainManager>.Instance.stageNatsukiMax(stageNo))
+					if(natsukiCounter >= MainManager.Instance.stageNatsukiMax(stageNo))
 					{
 						//ゲーム一時停止
-						SingletonMonoBehaviour<MainManager>.Instance.pause = true;
+						MainManager.Instance.pause = true;
 						
 						roomButton.SetActive(false);
 						helpButton.SetActive(false);
 						volumeButton.SetActive(false);
 						
 						//バトル画面から流れてるBGM・VocalをStageClearに切り替える
-						SingletonMonoBehaviour<SoundManager>.Instance.stopBGM("BattleVocalOnBGM");
-						SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("BattleVocalOnBGM");
-						SingletonMonoBehaviour<SoundManager>.Instance.playBGM("StageClearBGM");
+						SoundManager.Instance.stopBGM("BattleVocalOnBGM");
+						SoundManager.Instance.removeBGM("BattleVocalOnBGM");
+						SoundManager.Instance.playBGM("StageClearBGM");
 						
 						//凱旋ネコアニメーション
 						nekoSprite.GetComponent<Animator>().Play("StageClearNeko");	
@@ -665,7 +665,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 						stageClearMessage.SetActive(true);
 						
 						iTween.MoveTo(gameObject, iTween.Hash(
-							"time",SingletonMonoBehaviour<SoundManager>.Instance.BGMLength("StageClearBGM"),
+							"time",SoundManager.Instance.BGMLength("StageClearBGM"),
 							"oncomplete","onCompleteStageClearWaitHandler",
 							"oncompletetarget",gameObject
 						));
@@ -702,12 +702,12 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					if((collition2d.gameObject.name == touchStartObjectName) && (helpWindow.activeSelf == false) && (tutorialWindow.activeSelf == false))
 					{
 						//再生
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						
 						//バトルから流れてるBGM・Vocalを止める
-						SingletonMonoBehaviour<SoundManager>.Instance.stopBGM("BattleVocalOnBGM");
-						SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("BattleVocalOnBGM");
-						SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("StageClearBGM");
+						SoundManager.Instance.stopBGM("BattleVocalOnBGM");
+						SoundManager.Instance.removeBGM("BattleVocalOnBGM");
+						SoundManager.Instance.removeBGM("StageClearBGM");
 						
 						//ステージクリアシーンを読み込み
 						Application.LoadLevel("StageClear");
@@ -717,8 +717,8 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 						helpButton.SetActive(false);
 						volumeButton.SetActive(false);
 						
-						SingletonMonoBehaviour<MainManager>.Instance.zenMetsuFlag = false;
-						SingletonMonoBehaviour<MainManager>.Instance.comboCounter = 0;
+						MainManager.Instance.zenMetsuFlag = false;
+						MainManager.Instance.comboCounter = 0;
 						
 						//シーン遷移
 						Application.LoadLevel("Room");
@@ -731,10 +731,10 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					if((collition2d.gameObject.name == touchStartObjectName) && (helpWindow.activeSelf == false) && (tutorialWindow.activeSelf == false))
 					{
 						//再生
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						
 						//ゲーム一時停止
-						SingletonMonoBehaviour<MainManager>.Instance.pause = true;
+						MainManager.Instance.pause = true;
 						
 						helpWindow.SetActive(true);
 					}
@@ -747,9 +747,9 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					{
 						
 						//BGM・SEミュート切り替え
-						SingletonMonoBehaviour<SoundManager>.Instance.muteToggleVolume();
+						SoundManager.Instance.muteToggleVolume();
 						
-						if(SingletonMonoBehaviour<SoundManager>.Instance.mute == true)
+						if(SoundManager.Instance.mute == true)
 						{
 							volumeButton.GetComponent<Animator>().Play("SoundOff");
 							//音カットステータスを保存
@@ -784,16 +784,16 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		int loopCounter;
 		
 		// 全滅
-		if(SingletonMonoBehaviour<MainManager>.Instance.zenMetsuFlag == true && SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter == 1) // フラグが立っていたら
+		if(MainManager.Instance.zenMetsuFlag == true && MainManager.Instance.enemyDisplayCounter == 1) // フラグが立っていたら
 		{
-			SingletonMonoBehaviour<MainManager>.Instance.zenMetsuFlag = false;
+			MainManager.Instance.zenMetsuFlag = false;
 		}
 		
 		//ランダム
-		if(SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter <= SingletonMonoBehaviour<MainManager>.Instance.enemyMax)
+		if(MainManager.Instance.enemyDisplayCounter <= MainManager.Instance.enemyMax)
 		{
 			idCounter = new List<int>();
-			for (loopCounter = 0 ; loopCounter < SingletonMonoBehaviour<MainManager>.Instance.enemyMax ; loopCounter++)
+			for (loopCounter = 0 ; loopCounter < MainManager.Instance.enemyMax ; loopCounter++)
 			{
 				if(EnemyList[loopCounter].activeSelf == false)
 				{
@@ -803,7 +803,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 			//倒れ途中でまだ全員表示中なら今回は追加しない
 			if(idCounter.Count == 0)
 			{
-				SingletonMonoBehaviour<MainManager>.Instance.enemyDisplayCounter--;
+				MainManager.Instance.enemyDisplayCounter--;
 				return;
 			}
 			displayCounter = idCounter[UnityEngine.Random.Range(0, idCounter.Count)];
@@ -825,11 +825,11 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 	
 	private void onCompleteStageClearWaitHandler(){
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.stopBGM("StageClearBGM");
-		SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("StageClearBGM");
+		SoundManager.Instance.stopBGM("StageClearBGM");
+		SoundManager.Instance.removeBGM("StageClearBGM");
 		
-		SingletonMonoBehaviour<MainManager>.Instance.zenMetsuFlag = false;
-		SingletonMonoBehaviour<MainManager>.Instance.comboCounter = 0;
+		MainManager.Instance.zenMetsuFlag = false;
+		MainManager.Instance.comboCounter = 0;
 		Application.LoadLevel("StageClear");
 		
 	}

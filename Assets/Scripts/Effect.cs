@@ -6,8 +6,8 @@ public class Effect : MonoBehaviour
     void Start()
     {
     	Vector3 scale = transform.localScale;
-		scale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		scale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		scale.x *= MainManager.Instance.screenZoomScaleWidth;
+		scale.y *= MainManager.Instance.screenZoomScaleWidth;
     	transform.localScale = scale;
     }
 	

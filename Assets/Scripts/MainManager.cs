@@ -183,7 +183,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 					{
 						//最大数に達してない時だけ追加
 						if(mode == 4) {
-							SingletonMonoBehaviour<BattleController>.Instance.addEnemy();	//餌を追加する
+							BattleController.Instance.addEnemy();	//餌を追加する
 						}
 					}
 					//何呼ばかれたかリセット
@@ -219,7 +219,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 	public int enemyMax {get{return _enemyMax;}}
 	public int enemyAddTime {get{return _enemyAddTime;}}		//忙しさを調節
 	
-	public int stageNatsukiMax (int stageNo) {return SingletonMonoBehaviour<StageData>.Instance.getStageNatsukiMax(stageNo % stageMax); }
+	public int stageNatsukiMax (int stageNo) {return StageData.Instance.getStageNatsukiMax(stageNo % stageMax); }
 	public int stageMax {get{return _stageMax;}}
 	public int aijyou {get{return _aijyou;} set{ _aijyou = value;}}
 	
@@ -283,7 +283,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 			{
 				for(int i = 0; i < saveEnemyDispCount; i++)
 				{
-					SingletonMonoBehaviour<BattleController>.Instance.addEnemy();
+					BattleController.Instance.addEnemy();
 				}
 			}
 		}

@@ -17,37 +17,37 @@ public class MangaController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//BGM再生
-		SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/room", "RoomBGM");
-		SingletonMonoBehaviour<SoundManager>.Instance.setLoopBGM("RoomBGM", true);
-		SingletonMonoBehaviour<SoundManager>.Instance.playBGM("RoomBGM");
+		SoundManager.Instance.addBGM("BGM/room", "RoomBGM");
+		SoundManager.Instance.setLoopBGM("RoomBGM", true);
+		SoundManager.Instance.playBGM("RoomBGM");
 
 		//位置調整
-		baseSprite.transform.position = new Vector3(baseSprite.transform.position.x * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth,
-		                                            baseSprite.transform.position.y * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth,
+		baseSprite.transform.position = new Vector3(baseSprite.transform.position.x * MainManager.Instance.screenZoomScaleWidth,
+		                                            baseSprite.transform.position.y * MainManager.Instance.screenZoomScaleWidth,
 		                                            baseSprite.transform.position.z);
-		koma1Sprite.transform.position = new Vector3(155f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 303f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth , 0.0f);
-		koma2Sprite.transform.position = new Vector3(-160f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 290f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth , 0.0f);
-		koma3Sprite.transform.position = new Vector3(0.3869934f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, -138f * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth , 0.0f);
+		koma1Sprite.transform.position = new Vector3(155f * MainManager.Instance.screenZoomScaleWidth, 303f * MainManager.Instance.screenZoomScaleWidth , 0.0f);
+		koma2Sprite.transform.position = new Vector3(-160f * MainManager.Instance.screenZoomScaleWidth, 290f * MainManager.Instance.screenZoomScaleWidth , 0.0f);
+		koma3Sprite.transform.position = new Vector3(0.3869934f * MainManager.Instance.screenZoomScaleWidth, -138f * MainManager.Instance.screenZoomScaleWidth , 0.0f);
 		
 		//大きさ調整
 		Vector3 localScale = baseSprite.transform.localScale;
-		localScale.x = localScale.x * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		localScale.y = localScale.y * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;    
+		localScale.x = localScale.x * MainManager.Instance.screenZoomScaleWidth;
+		localScale.y = localScale.y * MainManager.Instance.screenZoomScaleWidth;    
 		baseSprite.transform.localScale = localScale;
 
 		localScale = koma1Sprite.transform.localScale;
-		localScale.x = localScale.x * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		localScale.y = localScale.y * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;    
+		localScale.x = localScale.x * MainManager.Instance.screenZoomScaleWidth;
+		localScale.y = localScale.y * MainManager.Instance.screenZoomScaleWidth;    
 		koma1Sprite.transform.localScale = localScale;
 
 		localScale = koma2Sprite.transform.localScale;
-		localScale.x = localScale.x * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		localScale.y = localScale.y * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;    
+		localScale.x = localScale.x * MainManager.Instance.screenZoomScaleWidth;
+		localScale.y = localScale.y * MainManager.Instance.screenZoomScaleWidth;    
 		koma2Sprite.transform.localScale = localScale;
 
 		localScale = koma3Sprite.transform.localScale;
-		localScale.x = localScale.x * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		localScale.y = localScale.y * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;    
+		localScale.x = localScale.x * MainManager.Instance.screenZoomScaleWidth;
+		localScale.y = localScale.y * MainManager.Instance.screenZoomScaleWidth;    
 		koma3Sprite.transform.localScale = localScale;
 
 		//カラー準備
@@ -110,8 +110,8 @@ public class MangaController : MonoBehaviour {
 		PlayerPrefs.Save();
 
 		//RoomBGMを止める
-		SingletonMonoBehaviour<SoundManager>.Instance.stopBGM("RoomBGM");
-		SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("RoomBGM");
+		SoundManager.Instance.stopBGM("RoomBGM");
+		SoundManager.Instance.removeBGM("RoomBGM");
 		
 		Application.LoadLevel ("Room");
 	}

@@ -17,18 +17,18 @@ public class NekoAnimationComplete : MonoBehaviour {
 
 
 	void transitionComplete(){
-		if (SingletonMonoBehaviour<MainManager>.Instance.nekoAijyouMotionName == "CSE" ||
-		    SingletonMonoBehaviour<MainManager>.Instance.nekoAijyouMotionName == "Bipedal"||
-		    SingletonMonoBehaviour<MainManager>.Instance.nekoAijyouMotionName == "Thief") {
-			saveLocalScale.x = SingletonMonoBehaviour<MainManager>.Instance.nekoSaveScaleX;
+		if (MainManager.Instance.nekoAijyouMotionName == "CSE" ||
+		    MainManager.Instance.nekoAijyouMotionName == "Bipedal"||
+		    MainManager.Instance.nekoAijyouMotionName == "Thief") {
+			saveLocalScale.x = MainManager.Instance.nekoSaveScaleX;
 			this.gameObject.transform.localScale = saveLocalScale;
 
 		}
 
 
-		SingletonMonoBehaviour<MainManager>.Instance.nekoAnimationAijyouFlag = false;
-		SingletonMonoBehaviour<MainManager>.Instance.nekoAijyouMotionName = "None";
-		this.gameObject.GetComponent<Animator>().Play(SingletonMonoBehaviour<MainManager>.Instance.nekoMotionName);
+		MainManager.Instance.nekoAnimationAijyouFlag = false;
+		MainManager.Instance.nekoAijyouMotionName = "None";
+		this.gameObject.GetComponent<Animator>().Play(MainManager.Instance.nekoMotionName);
 
 	}
 

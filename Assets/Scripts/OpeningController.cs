@@ -18,21 +18,21 @@ public class OpeningController : SingletonMonoBehaviour<OpeningController> {
 	// Use this for initialization
 	void Start () {
 		//mode 1 新ゲーム
-		SingletonMonoBehaviour<MainManager>.Instance.mode = 1;
+		MainManager.Instance.mode = 1;
 
 		//next Flag
 		nextFlag = false;
 
 		//BlackCOver大きさ調整
 		Vector3 localScale = blackCover.transform.localScale;
-		localScale.x = localScale.x * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		localScale.y = localScale.y * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;    
+		localScale.x = localScale.x * MainManager.Instance.screenZoomScaleWidth;
+		localScale.y = localScale.y * MainManager.Instance.screenZoomScaleWidth;    
 		blackCover.transform.localScale = localScale;
 	
 		//BGM再生
-		SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/opening", "OpeningBGM");
-		SingletonMonoBehaviour<SoundManager>.Instance.setLoopBGM("OpeningBGM", true);
-		SingletonMonoBehaviour<SoundManager>.Instance.playBGM("OpeningBGM");
+		SoundManager.Instance.addBGM("BGM/opening", "OpeningBGM");
+		SoundManager.Instance.setLoopBGM("OpeningBGM", true);
+		SoundManager.Instance.playBGM("OpeningBGM");
 
 		iTween.MoveTo(story3DText, iTween.Hash("x",92.0f, "y", 44.84935f, "z", 55.14526f,  "time", 29.0f, "easetype", iTween.EaseType.easeOutSine, "oncomplete", "onCompleteStoryScrollHandler", "oncompletetarget", this.gameObject)); 
 	}

@@ -88,69 +88,69 @@ public class StageClearController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		SingletonMonoBehaviour<MainManager>.Instance.mode = (int)MainManager.GAMEMODE_STAGECLEAR;
+		MainManager.Instance.mode = (int)MainManager.GAMEMODE_STAGECLEAR;
 		socialAttachImagePath = Application.streamingAssetsPath;
-		SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/fanfare2", "MotionGetBGM");
+		SoundManager.Instance.addBGM("BGM/fanfare2", "MotionGetBGM");
 
 		//フォームの初期化
 		footer1.transform.position = new Vector3(0, -(Screen.height / 2) + 100, 0);
 		footer2.transform.position = new Vector3(0, -(Screen.height / 2) + 100, 0);
-		motionDialog.transform.position = new Vector3( 0,220 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth, 0);
-		motionNextButton.transform.position = new Vector3(0, -90 * SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth , 0);
+		motionDialog.transform.position = new Vector3( 0,220 * MainManager.Instance.screenZoomScaleWidth, 0);
+		motionNextButton.transform.position = new Vector3(0, -90 * MainManager.Instance.screenZoomScaleWidth , 0);
 		Vector3 touchScale = footer1.transform.localScale;
-		touchScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		touchScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		touchScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		touchScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		footer1.transform.localScale = touchScale;
 		touchScale = footer2.transform.localScale;
-		touchScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		touchScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		touchScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		touchScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		footer2.transform.localScale = touchScale;
 		touchScale = motionDialog.transform.localScale;
-		touchScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		touchScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		touchScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		touchScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		motionDialog.transform.localScale = touchScale;
 		touchScale = motionNextButton.transform.localScale;
-		touchScale.x *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		touchScale.y *= SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		touchScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		touchScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		motionNextButton.transform.localScale = touchScale;
 
 		nextFlag = false;
 		stageNo = PlayerPrefs.GetInt("StageNo");
 		//主人格の習性設定
-		SingletonMonoBehaviour<MainManager>.Instance.pause = false;
-		SingletonMonoBehaviour<MainManager>.Instance.aijyou = 0;
-		SingletonMonoBehaviour<MainManager>.Instance.fever = false;
+		MainManager.Instance.pause = false;
+		MainManager.Instance.aijyou = 0;
+		MainManager.Instance.fever = false;
 		switch ( stageNo ) {
 			case 0:
-				SingletonMonoBehaviour<MainManager>.Instance.addAijyouList("Bath");
+				MainManager.Instance.addAijyouList("Bath");
 				PlayerPrefs.SetInt("Bath", 1);
 				PlayerPrefs.Save();
 				break;
 			case 1:
-				SingletonMonoBehaviour<MainManager>.Instance.addAijyouList("Piano");
+				MainManager.Instance.addAijyouList("Piano");
 				PlayerPrefs.SetInt("Piano", 1);
 				PlayerPrefs.Save();
 				break;
 			case 2:
-				SingletonMonoBehaviour<MainManager>.Instance.nekoNextMotionList.Add("FallProne", new List<string>{"Walk", "Sit"});
-				SingletonMonoBehaviour<MainManager>.Instance.nekoNextMotionList["Sit"].Add("FallProne");
-				SingletonMonoBehaviour<MainManager>.Instance.nekoNextMotionList["Walk"].Add("FallProne");
-				SingletonMonoBehaviour<MainManager>.Instance.nekoNextMotionList["Wagglingtail"].Add("FallProne");
+				MainManager.Instance.nekoNextMotionList.Add("FallProne", new List<string>{"Walk", "Sit"});
+				MainManager.Instance.nekoNextMotionList["Sit"].Add("FallProne");
+				MainManager.Instance.nekoNextMotionList["Walk"].Add("FallProne");
+				MainManager.Instance.nekoNextMotionList["Wagglingtail"].Add("FallProne");
 				PlayerPrefs.SetInt("FallProne", 1);
 				PlayerPrefs.Save();
 				break;
 			case 3:
-				SingletonMonoBehaviour<MainManager>.Instance.addAijyouList("Thief");
+				MainManager.Instance.addAijyouList("Thief");
 				PlayerPrefs.SetInt("Thief", 1);
 				PlayerPrefs.Save();
 				break;
 			case 4:
-				SingletonMonoBehaviour<MainManager>.Instance.addAijyouList("Bipedal");
+				MainManager.Instance.addAijyouList("Bipedal");
 				PlayerPrefs.SetInt("Bipedal", 1);
 				PlayerPrefs.Save();
 				break;
 			case 5:
-				SingletonMonoBehaviour<MainManager>.Instance.addAijyouList("CSE");
+				MainManager.Instance.addAijyouList("CSE");
 				PlayerPrefs.SetInt("CSE", 1);
 				PlayerPrefs.Save();
 				break;
@@ -160,7 +160,7 @@ public class StageClearController : MonoBehaviour {
 		spbaloonList = new List<Sprite>() { spbaloon2, spbaloon3, spbaloon4, spbaloon5, spbaloon6, spbaloon7, spbaloon8, spbaloon9, spbaloon10, spbaloon11, spbaloon12, spbaloon13, spbaloon14, spbaloon15, spbaloon16 };
 
 		//今回クリアの報告書を用意
-		int stageClear = stageNo % SingletonMonoBehaviour<MainManager>.Instance.stageMax;
+		int stageClear = stageNo % MainManager.Instance.stageMax;
 		switch (stageClear) {
 		case 0:
 			paperPlane.renderer.material.mainTexture = report1;
@@ -295,31 +295,31 @@ public class StageClearController : MonoBehaviour {
 			switch(collition2d.gameObject.name) {
 				case "ReportNextButton":
 					if ( collition2d.gameObject.name == touchStartObjectName ) {
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						onTouchReportNextButton();
 					}
 					break;
 				case "MotionNextButton":
 					if ( collition2d.gameObject.name == touchStartObjectName ) {
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						gotoNextScene();
 					}
 					break;
 				case "TwitterButton":
 					if ( collition2d.gameObject.name == touchStartObjectName ) {
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						StartCoroutine( socialAttachImageLoad("Twitter") );
 					}
 					break;
 				case "FacebookButton":
 					if ( collition2d.gameObject.name == touchStartObjectName ) {
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						StartCoroutine( socialAttachImageLoad("Facebook") );
 					}
 					break;
 				case "LineButton":
 					if ( collition2d.gameObject.name == touchStartObjectName ) {
-						SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+						SoundManager.Instance.playSE("ButtonClickSE");
 						StartCoroutine( socialAttachImageLoad("LINE") );
 					}
 					break;
@@ -411,7 +411,7 @@ public class StageClearController : MonoBehaviour {
 										"oncompletetarget", gameObject
 										)
 						);
-		SingletonMonoBehaviour<SoundManager>.Instance.playSE("SendReportSE");
+		SoundManager.Instance.playSE("SendReportSE");
 	}
 
 	//入手した習性表示関係
@@ -443,7 +443,7 @@ public class StageClearController : MonoBehaviour {
 			}
 			
 			socialAttachImageFileName = "StageClear/motion0" + stageNo + ".PNG";
-			SingletonMonoBehaviour<SoundManager>.Instance.playBGM("MotionGetBGM");
+			SoundManager.Instance.playBGM("MotionGetBGM");
 			iTween.ScaleTo(motionDialog, iTween.Hash(
 													"x", 1f,
 													"y", 1f,
@@ -471,8 +471,8 @@ public class StageClearController : MonoBehaviour {
 		twitterButton.SetActive(false);
 		facebookButton.SetActive(false);
 		lineButton.SetActive(false);
-		SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("MotionGetBGM");
-		if ( stageNo % SingletonMonoBehaviour<MainManager>.Instance.stageMax == 0 ) {
+		SoundManager.Instance.removeBGM("MotionGetBGM");
+		if ( stageNo % MainManager.Instance.stageMax == 0 ) {
 			Application.LoadLevel("Ending");
 		}
 		else {

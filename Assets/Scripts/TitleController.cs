@@ -54,48 +54,48 @@ public class TitleController : MonoBehaviour {
 	void Start(){
 		stageNo=PlayerPrefs.GetInt("StageNo");
 		watchManga=PlayerPrefs.GetInt("WatchManga");
-		SingletonMonoBehaviour<MainManager>.Instance.mode=2;
+		MainManager.Instance.mode=2;
 
 		socialAttachImagePath=Application.streamingAssetsPath;
 
 		header.transform.position=new Vector3(0,Screen.height/2,0);
 		footer.transform.position=new Vector3(0,-Screen.height/2+100,0);
-		titleSprite.transform.position=new Vector3(0,179*SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth,0);
-		startButton.transform.position=new Vector3(0,-120*SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth,0);
+		titleSprite.transform.position=new Vector3(0,179*MainManager.Instance.screenZoomScaleWidth,0);
+		startButton.transform.position=new Vector3(0,-120*MainManager.Instance.screenZoomScaleWidth,0);
 
 		Vector3 pos=header.transform.localScale;
-		pos.x*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		pos.y*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		pos.x*=MainManager.Instance.screenZoomScaleWidth;
+		pos.y*=MainManager.Instance.screenZoomScaleWidth;
 		header.transform.localScale=pos;
 		pos=footer.transform.localScale;
-		pos.x*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		pos.y*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		pos.x*=MainManager.Instance.screenZoomScaleWidth;
+		pos.y*=MainManager.Instance.screenZoomScaleWidth;
 		footer.transform.localScale=pos;
 		pos=blackCover.transform.localScale;
-		pos.x*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		pos.y*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		pos.x*=MainManager.Instance.screenZoomScaleWidth;
+		pos.y*=MainManager.Instance.screenZoomScaleWidth;
 		blackCover.transform.localScale=pos;
 		pos=titleSprite.transform.localScale;
-		pos.x*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		pos.y*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		pos.x*=MainManager.Instance.screenZoomScaleWidth;
+		pos.y*=MainManager.Instance.screenZoomScaleWidth;
 		titleSprite.transform.localScale=pos;
 		pos=startButton.transform.localScale;
-		pos.x*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
-		pos.y*=SingletonMonoBehaviour<MainManager>.Instance.screenZoomScaleWidth;
+		pos.x*=MainManager.Instance.screenZoomScaleWidth;
+		pos.y*=MainManager.Instance.screenZoomScaleWidth;
 		startButton.transform.localScale=pos;
 
-		if(SingletonMonoBehaviour<SoundManager>.Instance.mute==true){
+		if(SoundManager.Instance.mute==true){
 			volumeButton.GetComponent<Animator>().Play("SoundOff");
 		}else{
 			volumeButton.GetComponent<Animator>().Play("SoundOn");
 		}
 
-		if(SingletonMonoBehaviour<MainManager>.Instance.checkOpeningToTitle==true){
-			SingletonMonoBehaviour<SoundManager>.Instance.addBGM("BGM/opening","OpeningBGM");
-			SingletonMonoBehaviour<SoundManager>.Instance.setLoopBGM("OpeningBGM",true);
-			SingletonMonoBehaviour<SoundManager>.Instance.playBGM("OpeningBGM");
+		if(MainManager.Instance.checkOpeningToTitle==true){
+			SoundManager.Instance.addBGM("BGM/opening","OpeningBGM");
+			SoundManager.Instance.setLoopBGM("OpeningBGM",true);
+			SoundManager.Instance.playBGM("OpeningBGM");
 		}else{
-			SingletonMonoBehaviour<MainManager>.Instance.checkOpeningToTitle=true;
+			MainManager.Instance.checkOpeningToTitle=true;
 		}
 	}
 
@@ -177,16 +177,16 @@ public class TitleController : MonoBehaviour {
 			switch(collition2d.gameObject.name){
 			case "StartButton":
 				if(collition2d.gameObject.name==touchStartObjectName && helpWindow.activeSelf==false){
-					SingletonMonoBehaviour<SoundManager>.Instance.stopBGM("OpeningBGM");
-					SingletonMonoBehaviour<SoundManager>.Instance.removeBGM("OpeningBGM");
-					SingletonMonoBehaviour<SoundManager>.Instance.playSE("StaruButtonClickSE");
+					SoundManager.Instance.stopBGM("OpeningBGM");
+					SoundManager.Instance.removeBGM("OpeningBGM");
+					SoundManager.Instance.playSE("StaruButtonClickSE");
 					blackCover.SetActive(true);
 					startButton.SetActive(false);
 					twitterButton.SetActive(false);
 					facebookButton.SetActive(false);
 					lineButton.SetActive(false);
 
-					if(stageNo%SingletonMonoBehaviour<MainManager>.Instance.stageMax==0 && watchManga==0){
+					if(stageNo%MainManager.Instance.stageMax==0 && watchManga==0){
 						Application.LoadLevel("Manga");
 					}else{
 						Application.LoadLevel("Room");
@@ -195,9 +195,9 @@ public class TitleController : MonoBehaviour {
 				break;
 			case "VolumeButton":
 				if(collition2d.gameObject.name==touchStartObjectName && helpWindow.activeSelf==false){
-					SingletonMonoBehaviour<SoundManager>.Instance.muteToggleVolume();
+					SoundManager.Instance.muteToggleVolume();
 
-					if(SingletonMonoBehaviour<SoundManager>.Instance.mute==true){
+					if(SoundManager.Instance.mute==true){
 						volumeButton.GetComponent<Animator>().Play("SoundOff");
 						PlayerPrefs.SetInt("SoundMute",1);
 						PlayerPrefs.Save();
@@ -210,19 +210,19 @@ public class TitleController : MonoBehaviour {
 				break;
 			case "TwitterButton":
 				if(collition2d.gameObject.name==touchStartObjectName && helpWindow.activeSelf==false){
-					SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+					SoundManager.Instance.playSE("ButtonClickSE");
 					StartCoroutine(socialAttachImageLoad("Twitter"));
 				}
 				break;
 			case "FacebookButton":
 				if(collition2d.gameObject.name==touchStartObjectName && helpWindow.activeSelf==false){
-					SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+					SoundManager.Instance.playSE("ButtonClickSE");
 					StartCoroutine(socialAttachImageLoad("Facebook"));
 				}
 				break;
 			case "LineButton":
 				if(collition2d.gameObject.name==touchStartObjectName && helpWindow.activeSelf==false){
-					SingletonMonoBehaviour<SoundManager>.Instance.playSE("ButtonClickSE");
+					SoundManager.Instance.playSE("ButtonClickSE");
 					StartCoroutine(socialAttachImageLoad("LINE"));
 				}
 				break;

@@ -34,7 +34,7 @@ public class TutorialController : MonoBehaviour {
 	void checkTouch(){
 		nextFlag=true;
 
-		switch(SingletonMonoBehaviour<MainManager>.Instance.mode){
+		switch(MainManager.Instance.mode){
 		case 4://battle
 			PlayerPrefs.SetInt("WatchTutorialBattle",1);
 			break;
@@ -45,8 +45,8 @@ public class TutorialController : MonoBehaviour {
 
 		gameObject.SetActive(false);
 
-		if(SingletonMonoBehaviour<MainManager>.Instance.mode==4 || SingletonMonoBehaviour<MainManager>.Instance.mode==3){
-			SingletonMonoBehaviour<MainManager>.Instance.pause=false;
+		if(MainManager.Instance.mode==4 || MainManager.Instance.mode==3){
+			MainManager.Instance.pause=false;
 		}
 
 		nextFlag=false;
