@@ -115,7 +115,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 	void Start()
 	{
 		
-		MainManager.Instance.mode = 4;
+		MainManager.Instance.mode = MainManager.GAMEMODE_BATTLE;
 		
 		SoundManager.Instance.addBGM("BGM/battle_vocal", "BattleVocalOnBGM");
 		SoundManager.Instance.addBGM("BGM/fanfare", "StageClearBGM");

@@ -17,7 +17,7 @@ public class EndingController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		MainManager.Instance.mode = 6;
+		MainManager.Instance.mode = MainManager.GAMEMODE_ENDING;
 		nextFlag = false;
 		//music
 		SoundManager.Instance.addBGM ("BGM/opening", "OpeningBGM");

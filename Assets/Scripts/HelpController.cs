@@ -36,7 +36,7 @@ public class HelpController : MonoBehaviour {
 	private void checkTouch() {
 		nextFlag = true;
 		gameObject.SetActive (false);
-		if (MainManager.Instance.mode == 4 || MainManager.Instance.mode == 3) {
+		if (MainManager.Instance.mode == MainManager.GAMEMODE_BATTLE || MainManager.Instance.mode == MainManager.GAMEMODE_ROOM) {
 			MainManager.Instance.pause = false;
 		}
 		nextFlag = false;

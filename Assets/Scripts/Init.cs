@@ -33,7 +33,7 @@ public class Init : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start() {
-		MainManager.Instance.mode = 0;
+		MainManager.Instance.mode = MainManager.GAMEMODE_INIT;
 
 		MainManager.Instance.enemyDisplayCounter = PlayerPrefs.GetInt ("EnemyDispCounter");
 		int savedTime = PlayerPrefs.GetInt ("AppQuitTime");

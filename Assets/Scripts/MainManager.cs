@@ -152,7 +152,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 			if(pause == false)	//ポーズ中は実行しない
 			{
 
-				if (mode == 3 || mode == 4)
+				if (mode == GAMEMODE_ROOM || mode == GAMEMODE_BATTLE)
 				{
 					if(aijyou > 0)
 					{
@@ -182,7 +182,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 					else
 					{
 						//最大数に達してない時だけ追加
-						if(mode == 4) {
+						if(mode == GAMEMODE_BATTLE) {
 							BattleController.Instance.addEnemy();	//餌を追加する
 						}
 					}
@@ -279,7 +279,7 @@ public class MainManager : SingletonMonoBehaviour<MainManager>
 				enemyDisplayCounter = enemyMax;
 			}
 			saveEnemyDispCount = enemyDisplayCounter - saveCount;
-			if(mode == 4)
+			if(mode == GAMEMODE_BATTLE)
 			{
 				for(int i = 0; i < saveEnemyDispCount; i++)
 				{

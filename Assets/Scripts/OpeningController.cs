@@ -18,7 +18,7 @@ public class OpeningController : SingletonMonoBehaviour<OpeningController> {
 	// Use this for initialization
 	void Start () {
 		//mode 1 新ゲーム
-		MainManager.Instance.mode = 1;
+		MainManager.Instance.mode = MainManager.GAMEMODE_OPENING;
 
 		//next Flag
 		nextFlag = false;

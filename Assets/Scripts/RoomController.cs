@@ -139,7 +139,7 @@ public class RoomController : MonoBehaviour
     void Start ()
     {
         // ゲームメインの状態（ブリード）
-        MainManager.Instance.mode = 3;
+        MainManager.Instance.mode = MainManager.GAMEMODE_ROOM;
 
         // BGMの再生
         SoundManager.Instance.addBGM("BGM/room", "RoomBGM");

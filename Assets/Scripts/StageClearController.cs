@@ -361,7 +361,7 @@ public class StageClearController : MonoBehaviour {
 			}
 		}
 		else {
-			if ( (stageNo-1) % 7 == 0 ) {
+			if ( (stageNo-1) % MainManager.Instance.stageMax == 0 ) {
 				footer1Fukidashi.GetComponent<SpriteRenderer>().sprite = spbaloon1;
 			}
 			else {
@@ -418,7 +418,7 @@ public class StageClearController : MonoBehaviour {
 	void onCompleteReportFryOffHandler() {
 
 		//ゲットモーションページ
-		if ( stageNo < 7 ) {
+		if ( stageNo < MainManager.Instance.stageMax ) {
 			motionDialog.transform.localScale = new Vector3(0.1f, 0.1f, 1.0f);
 			motionDialog.SetActive(true);
 			switch(stageNo) {

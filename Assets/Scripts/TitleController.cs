@@ -54,7 +54,7 @@ public class TitleController : MonoBehaviour {
 	void Start(){
 		stageNo=PlayerPrefs.GetInt("StageNo");
 		watchManga=PlayerPrefs.GetInt("WatchManga");
-		MainManager.Instance.mode=2;
+		MainManager.Instance.mode=MainManager.GAMEMODE_TITLE;
 
 		socialAttachImagePath=Application.streamingAssetsPath;
 

@@ -35,17 +35,17 @@ public class TutorialController : MonoBehaviour {
 		nextFlag=true;
 
 		switch(MainManager.Instance.mode){
-		case 4://battle
+		case MainManager.GAMEMODE_BATTLE:
 			PlayerPrefs.SetInt("WatchTutorialBattle",1);
 			break;
-		case 3://room
+		case MainManager.GAMEMODE_ROOM:
 			PlayerPrefs.SetInt("WatchTutorialRoom",1);
 			break;
 		}
 
 		gameObject.SetActive(false);
 
-		if(MainManager.Instance.mode==4 || MainManager.Instance.mode==3){
+		if(MainManager.Instance.mode==MainManager.GAMEMODE_BATTLE || MainManager.Instance.mode==MainManager.GAMEMODE_ROOM){
 			MainManager.Instance.pause=false;
 		}
 
