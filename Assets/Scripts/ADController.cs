@@ -68,7 +68,7 @@ public class ADController : MonoBehaviour
 		int x = 0;
 		foreach(long v in ADpercent.Values)
 		{
-			for(double j = v, z = 0; z < j; z++)
+			for(long z = 0; z < v; z++)
 			{
 				ChangeADno[i] = x;
 				i++;

@@ -127,8 +127,8 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		
 		natsukiGaugeBG.renderer.sortingLayerName = "Menu";
 		natsukiGaugeBar.renderer.sortingLayerName = "Menu";
-		natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
-		natsukiGaugeBar.renderer.material.mainTextureScale = (Vector2)new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
+		natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / MainManager.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
+		natsukiGaugeBar.renderer.material.mainTextureScale = new Vector3((float)natsukiCounter / MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
 		
 		if(MainManager.Instance.fever == true && MainManager.Instance.aijyou >= 80)
 		{
@@ -514,7 +514,7 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		
 		screenSpace = Camera.main.WorldToScreenPoint(transform.position);
 		tapPoint = new Vector3(touch.position.x, touch.position.y, screenSpace.z);
-		screenPoint = (Vector2)Camera.main.ScreenToWorldPoint(tapPoint);
+		screenPoint = Camera.main.ScreenToWorldPoint(tapPoint);
 		
 		layerNo = LayerMask.NameToLayer("Menu");
 		layerMask = 1 << layerNo;
@@ -641,8 +641,8 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 					//懐き度ゲージ
 					natsukiGaugeBG.renderer.sortingLayerName = "Menu";
 					natsukiGaugeBar.renderer.sortingLayerName = "Menu";
-					natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
-					natsukiGaugeBar.renderer.material.mainTextureScale = (Vector2)new Vector3((float)natsukiCounter / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
+					natsukiGaugeBar.transform.localScale = new Vector3((float)natsukiCounter / MainManager.Instance.stageNatsukiMax(stageNo) * 600, 100.0f, 100.0f);
+					natsukiGaugeBar.renderer.material.mainTextureScale = new Vector3((float)natsukiCounter / MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.0947265625f, 1);
 					
 					//懐いたらコンプリートの処理
 					if(natsukiCounter >= MainManager.Instance.stageNatsukiMax(stageNo))

@@ -25,7 +25,7 @@ public class JSONGet : MonoBehaviour
 		//ネット接続状況チェック
 		if (Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			UnityEngine.Debug.Log("接続されていない");
+			Debug.Log("接続されていない");
 		}
 		else
 		{

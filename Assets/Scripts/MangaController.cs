@@ -102,7 +102,7 @@ public class MangaController : MonoBehaviour {
 		iTween.ColorTo(koma3Sprite, iTween.Hash("a", 1.0f, "time", 3.0f, "easetype", iTween.EaseType.easeOutSine, "oncomplete", "onCompleteKoma3Handler", "oncompletetarget", this.gameObject)); 
 	}
 
-	void onCompleteKoma3Handler(){;
+	void onCompleteKoma3Handler(){
 	}
 
 	void gotoNextScene(){

@@ -105,7 +105,7 @@ public class RoomController : MonoBehaviour
     private Vector3 nekoNextLocalScale;
 
     // ネコの移動タイマー
-    private float nekoWalkWaitTime = 0.016666668f; // 1/60
+    private float nekoWalkWaitTime = 1.0f / 60.0f;
     private float nekoWalkTimer;
 
     // 愛情タッチ終了時リセット猶予関連
@@ -153,8 +153,8 @@ public class RoomController : MonoBehaviour
         // ネコのなつきゲージを表示
         natsukiGaugeBG.renderer.sortingLayerName = "Menu";
         natsukiGaugeBar.renderer.sortingLayerName = "Menu";
-        natsukiGaugeBar.transform.localScale = new Vector3((float)natsuki / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 600.0f, 100, 100);
-        natsukiGaugeBar.renderer.material.mainTextureScale = new Vector3((float)natsuki / (float)MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.09472656f, 1);      // 600 / 1024, 97 / 1024
+        natsukiGaugeBar.transform.localScale = new Vector3((float)natsuki / MainManager.Instance.stageNatsukiMax(stageNo) * 600.0f, 100, 100);
+        natsukiGaugeBar.renderer.material.mainTextureScale = new Vector3((float)natsuki / MainManager.Instance.stageNatsukiMax(stageNo) * 0.5869140625f, 0.09472656f, 1);      // 600 / 1024, 97 / 1024
 
 
         // フィーバーしていたらアニメーション開始
@@ -551,7 +551,7 @@ public class RoomController : MonoBehaviour
             touchInfoGUIText.text = "Touch: " + touchFlag.ToString();
             dragInfoGUIText.text = "Drag: " + dragNowFlag.ToString();
             touchNowInfoGUIText.text = "Touch Now: " + touchNowFlag.ToString();
-            touchStartObjectInfoGUIText.text = "Touch Start Obj: " + touchStartObjectName.ToString();
+            touchStartObjectInfoGUIText.text = "Touch Start Obj: " + touchStartObjectName;
 
 
             if (touchStartFlag)

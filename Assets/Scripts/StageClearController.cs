@@ -88,7 +88,7 @@ public class StageClearController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		MainManager.Instance.mode = (int)MainManager.GAMEMODE_STAGECLEAR;
+		MainManager.Instance.mode = MainManager.GAMEMODE_STAGECLEAR;
 		socialAttachImagePath = Application.streamingAssetsPath;
 		SoundManager.Instance.addBGM("BGM/fanfare2", "MotionGetBGM");
 
@@ -266,7 +266,7 @@ public class StageClearController : MonoBehaviour {
 
 		screenSpace = uiCamera.camera.WorldToScreenPoint(transform.position);
 		tapPoint = new Vector3(touch.position.x, touch.position.y, screenSpace.z);
-		screenPoint = (Vector2)uiCamera.camera.ScreenToWorldPoint(tapPoint);
+		screenPoint = uiCamera.camera.ScreenToWorldPoint(tapPoint);
 
 		layerNo = LayerMask.NameToLayer("Menu");
 		layerMask = 1 << layerNo;
@@ -284,7 +284,7 @@ public class StageClearController : MonoBehaviour {
 		if (touchFlag) {
 			tapPoint = new Vector3(touch.position.x, touch.position.y, screenSpace.z);
 		}
-		screenPoint = (Vector2)uiCamera.camera.ScreenToWorldPoint(tapPoint);
+		screenPoint = uiCamera.camera.ScreenToWorldPoint(tapPoint);
 
 		layerNo = LayerMask.NameToLayer("Menu");
 		layerMask = 1 << layerNo;

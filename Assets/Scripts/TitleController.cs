@@ -152,7 +152,7 @@ public class TitleController : MonoBehaviour {
 
 		screenSpace=uiCamera.camera.WorldToScreenPoint(transform.position);
 		tapPoint=new Vector3(touch.position.x,touch.position.y,screenSpace.z);
-		screenPoint=(Vector2)uiCamera.camera.ScreenToWorldPoint(tapPoint);
+		screenPoint=uiCamera.camera.ScreenToWorldPoint(tapPoint);
 		layerNo=LayerMask.NameToLayer("Menu");
 		layerMask=1<<layerNo;
 		collition2d=Physics2D.OverlapPoint(screenPoint,layerMask);
@@ -168,7 +168,7 @@ public class TitleController : MonoBehaviour {
 		if(touchFlag==true){
 			tapPoint=new Vector3(touch.position.x,touch.position.y,screenSpace.z);
 		}
-		screenPoint=(Vector2)uiCamera.camera.ScreenToWorldPoint(tapPoint);
+		screenPoint=uiCamera.camera.ScreenToWorldPoint(tapPoint);
 		layerNo=LayerMask.NameToLayer("Menu");
 		layerMask=1<<layerNo;
 		collition2d=Physics2D.OverlapPoint(screenPoint,layerMask);

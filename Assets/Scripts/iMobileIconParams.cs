@@ -12,7 +12,7 @@ public class iMobileIconParams_Android
         iconGravity = "";
         iconJustify = true;
         iconMarginLeft = 0;
-        iconMarginRight = 0;;
+        iconMarginRight = 0;
         iconMarginTop = 0;
         iconMarginBottom = 0;
         iconTitleEnable = true;
