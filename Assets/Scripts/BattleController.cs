@@ -171,15 +171,15 @@ public class BattleController : SingletonMonoBehaviour<BattleController>
 		blackCoverScale.y *= MainManager.Instance.screenZoomScaleWidth;
 		blackCover.transform.localScale = blackCoverScale;
 		//ヘルプ画像
-		Vector3 helpWindowWindowScale = helpWindow.transform.localScale;
-		helpWindowWindowScale.x *= MainManager.Instance.screenZoomScaleWidth;
-		helpWindowWindowScale.y *= MainManager.Instance.screenZoomScaleWidth;
-		helpWindow.transform.localScale = helpWindowWindowScale;	
+		Vector3 helpWindowScale = helpWindow.transform.localScale;
+		helpWindowScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		helpWindowScale.y *= MainManager.Instance.screenZoomScaleWidth;
+		helpWindow.transform.localScale = helpWindowScale;	
 		//チュートリアル画像
-		Vector3 tutorialWindowWindowScale = tutorialWindow.transform.localScale;
-		tutorialWindowWindowScale.x *= MainManager.Instance.screenZoomScaleWidth;
-		tutorialWindowWindowScale.y *= MainManager.Instance.screenZoomScaleWidth;
-		tutorialWindow.transform.localScale = tutorialWindowWindowScale;
+		Vector3 tutorialWindowScale = tutorialWindow.transform.localScale;
+		tutorialWindowScale.x *= MainManager.Instance.screenZoomScaleWidth;
+		tutorialWindowScale.y *= MainManager.Instance.screenZoomScaleWidth;
+		tutorialWindow.transform.localScale = tutorialWindowScale;
 		
 		//ネコのスプライト
 		Vector3 nekoScale = nekoSprite.transform.localScale;

@@ -63,26 +63,26 @@ public class TitleController : MonoBehaviour {
 		titleSprite.transform.position=new Vector3(0,179*MainManager.Instance.screenZoomScaleWidth,0);
 		startButton.transform.position=new Vector3(0,-120*MainManager.Instance.screenZoomScaleWidth,0);
 
-		Vector3 pos=header.transform.localScale;
-		pos.x*=MainManager.Instance.screenZoomScaleWidth;
-		pos.y*=MainManager.Instance.screenZoomScaleWidth;
-		header.transform.localScale=pos;
-		pos=footer.transform.localScale;
-		pos.x*=MainManager.Instance.screenZoomScaleWidth;
-		pos.y*=MainManager.Instance.screenZoomScaleWidth;
-		footer.transform.localScale=pos;
-		pos=blackCover.transform.localScale;
-		pos.x*=MainManager.Instance.screenZoomScaleWidth;
-		pos.y*=MainManager.Instance.screenZoomScaleWidth;
-		blackCover.transform.localScale=pos;
-		pos=titleSprite.transform.localScale;
-		pos.x*=MainManager.Instance.screenZoomScaleWidth;
-		pos.y*=MainManager.Instance.screenZoomScaleWidth;
-		titleSprite.transform.localScale=pos;
-		pos=startButton.transform.localScale;
-		pos.x*=MainManager.Instance.screenZoomScaleWidth;
-		pos.y*=MainManager.Instance.screenZoomScaleWidth;
-		startButton.transform.localScale=pos;
+		Vector3 scale=header.transform.localScale;
+		scale.x*=MainManager.Instance.screenZoomScaleWidth;
+		scale.y*=MainManager.Instance.screenZoomScaleWidth;
+		header.transform.localScale=scale;
+		scale=footer.transform.localScale;
+		scale.x*=MainManager.Instance.screenZoomScaleWidth;
+		scale.y*=MainManager.Instance.screenZoomScaleWidth;
+		footer.transform.localScale=scale;
+		scale=blackCover.transform.localScale;
+		scale.x*=MainManager.Instance.screenZoomScaleWidth;
+		scale.y*=MainManager.Instance.screenZoomScaleWidth;
+		blackCover.transform.localScale=scale;
+		scale=titleSprite.transform.localScale;
+		scale.x*=MainManager.Instance.screenZoomScaleWidth;
+		scale.y*=MainManager.Instance.screenZoomScaleWidth;
+		titleSprite.transform.localScale=scale;
+		scale=startButton.transform.localScale;
+		scale.x*=MainManager.Instance.screenZoomScaleWidth;
+		scale.y*=MainManager.Instance.screenZoomScaleWidth;
+		startButton.transform.localScale=scale;
 
 		if(SoundManager.Instance.mute==true){
 			volumeButton.GetComponent<Animator>().Play("SoundOff");
