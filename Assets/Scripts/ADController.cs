@@ -44,9 +44,8 @@ public class ADController : MonoBehaviour
 		ADpercent = ADchange["ADpercent"] as Dictionary<string, object>;
 		
 		//辞書に格納した広告名の配列名を設定
-		int i = ADpercent.Count;
-		ADname = new string[i];
-		i = 0;
+		ADname = new string[ADpercent.Count];
+		int i = 0;
 		foreach(string k in ADpercent.Keys)
 		{
 			ADname[i] = k;
@@ -115,16 +114,16 @@ public class ADController : MonoBehaviour
 		if (ADSTART)
 		{
 			//一定時間で情報を取得する
-			if (System.DateTime.Now.Ticks > nowjsongettime)
+			if (DateTime.Now.Ticks > nowjsongettime)
 			{
-				nowjsongettime = jsongettime * 10000 * 1000 * 60 + System.DateTime.Now.Ticks;
+				nowjsongettime = jsongettime * 10000 * 1000 * 60 + DateTime.Now.Ticks;
 				GetComponent<JSONGet>().JsonNetworkCheck();
 			}
 			
 			//一定時間で広告を切り替える
-			if (System.DateTime.Now.Ticks > nowchangetime)
+			if (DateTime.Now.Ticks > nowchangetime)
 			{
-				nowchangetime = changetime * 10000 * 1000 + System.DateTime.Now.Ticks;
+				nowchangetime = changetime * 10000 * 1000 + DateTime.Now.Ticks;
 				NextADchange();
 			}
 		}

@@ -39,8 +39,8 @@ public class Init : MonoBehaviour {
 		int savedTime = PlayerPrefs.GetInt ("AppQuitTime");
 		int currentTime;
 		int diffTime;
-		DateTime toDay = System.DateTime.Now;
-		System.TimeSpan sp = toDay.Subtract( new System.DateTime (1970, 1, 1));// 差分TimeSpanを求める
+		DateTime toDay = DateTime.Now;
+		TimeSpan sp = toDay.Subtract( new DateTime (1970, 1, 1));// 差分TimeSpanを求める
 		currentTime = (int)sp.TotalSeconds;
 
 		if (savedTime <= 0) {
